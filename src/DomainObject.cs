@@ -186,6 +186,11 @@ namespace CAPS.Modules.Domain
                     fieldValueLengthWasOkay = true;
                 }
             }
+            else
+            {
+                // fields that are not strings have no length to check
+                fieldValueLengthWasOkay = true;
+            }
             return fieldValueLengthWasOkay;
         }
     }
