@@ -21,14 +21,12 @@ namespace CAPS.Modules.Domain
 		{
 			// Stays null when the loader throws, so callers get null instead of an exception.
 			DatabaseRulesConfiguration databaseRulesConfiguration = null;
-			int saveMe = 1;
 			try
 			{
 				databaseRulesConfiguration = DatabaseRulesConfigurationLoader.GetDatabaseRulesConfiguration();
 			}
 			catch(Exception)
 			{
-				saveMe++;
 				// eat the error and return null here
 			}
 			return databaseRulesConfiguration;
