@@ -23,8 +23,7 @@ namespace CAPS.Modules.Domain
 		{
 			DatabaseRulesConfiguration databaseRulesConfiguration;
 			// this code deserializes the configuration section by reading the section node
-			Type databaseRulesConfigurationType = typeof(DatabaseRulesConfiguration);
-			System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(databaseRulesConfigurationType);
+			XmlSerializer serializer = new XmlSerializer(typeof(DatabaseRulesConfiguration));
 			// With no XmlRoot attribute the section element must be named
 			// DatabaseRulesConfiguration, and ApplyTruncateTo is read from a child element of that
 			// name; if that element is missing, the value stays false. Any deserialization error
